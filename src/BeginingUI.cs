@@ -12,20 +12,18 @@ public class BeginingUI : MonoBehaviour {
         
 	}
 
-    void LateUpate()
+    void LateUpdate()
     {
         if (m_Transparent == true)
         {
-            // Color.Lerp returns a new colour; the Image keeps its colour because the result is
-            // not assigned.
-            Color.Lerp(transform.parent.GetComponent<UnityEngine.UI.Image>().color, new Color(1f, 1, 1, 0.0f), 0.5f);
+            transform.parent.GetComponent<UnityEngine.UI.Image>().color = Color.Lerp(transform.parent.GetComponent<UnityEngine.UI.Image>().color, new Color(1f, 1, 1, 0.0f), 0.5f);
 
         }
         
     }
 
     /// <summary>
-    /// Sets a flag only; the fade is meant to happen in LateUpate.
+    /// Sets a flag only; the fade happens in LateUpdate.
     /// </summary>
     public void Transparent()
     {

@@ -198,6 +198,13 @@ public class CubeShowUpManager : MonoBehaviour
 
     private void ShowTutorialWords()
     {
+        // Until level 1 is cleared, each start of it begins the swipe tutorial at step 1.
+        if (!Singleton<GameDataManager>.Instance.IsTutorialFinished && LevelManager.Instance.GetCurrentLevelIndex() == 1)
+        {
+            Singleton<GameDataManager>.Instance.Step = 1;
+            HESingleton<UIManager>.Instance.ShowUI(UIManager.UIType.TutorialsUI);
+            HESingleton<UIManager>.Instance.TutorialsWords("kTutorialsSwipe");
+        }
         //教程没有记录过时，按关卡显示提示
         if (!Singleton<GameDataManager>.Instance.IsJellyCubeIntroduced)
         {

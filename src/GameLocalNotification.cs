@@ -23,6 +23,7 @@ public class GameLocalNotification : MonoBehaviour
 
 	private void CleanNotification()
 	{
+		HEPlatform.CancelAllLocalNotifications();
 	}
 
 	/// <summary>
@@ -43,6 +44,7 @@ public class GameLocalNotification : MonoBehaviour
 		// A time already passed today is not scheduled.
 		if (newDate > System.DateTime.Now)
 		{
+			HEPlatform.ScheduleLocalNotification(message, newDate, isRepeatDay);
 		}
 	}
 }

@@ -65,7 +65,7 @@ public class ShareUI : BaseUI
 	{
 		int total = Singleton<GameDataManager>.Instance.LastLevel;
 		int skip = 0;
-		for (int i = 0; i < total; i++)
+		for (int i = 1; i <= total; i++)
 		{
 			if (Singleton<GameDataManager>.Instance.GetGameLevelSkip(i) == 1)
 			{

@@ -5,7 +5,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// Persists progress, per-level stats and settings through ObscuredPrefs. The key constants are the
 /// stored names, so renaming or editing one leaves values saved under the old name unread.
 /// </summary>
-public class LocalDataManager : Singleton<LocalDataManager>
+public class GameDataManager : Singleton<GameDataManager>
 {
     // KEY
     private const string kLastLevel = "30qLtwaJ";
@@ -421,6 +421,7 @@ public class LocalDataManager : Singleton<LocalDataManager>
     {
         set
         {
+            ObscuredPrefs.SetBool(kAvailable, value);
         }
         get
         {

@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Builds game objects in the test process as the scene does: inactive, serialized fields set, then
+/// woken. Every such test runs in this one collection, each with a fresh data folder.
+/// </summary>
+[CollectionDefinition("InProcess", DisableParallelization = true)]
+public class InProcess
+{
+    public static string FreshData()
+    {
+        string folder = Directory.CreateTempSubdirectory("rules").FullName;
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+        return folder;
+    }
+
+    public static T Make<T>(params object[] fields) where T : Component
+    {
+        GameObject go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        T component = go.AddComponent<T>();
+        for (int i = 0; i < fields.Length; i += 2)
+        {
+            Set(component, (string)fields[i], fields[i + 1]);
+        }
+        go.SetActive(true);
+        return component;
+    }
+
+    public static void Set(object target, string field, object value)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                f.SetValue(target, value);
+                return;
+            }
+        }
+        throw new ArgumentException(field);
+    }
+
+    // Everything the game prints while the action runs.
+    public static string Printed(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return printed.ToString();
+    }
+}
