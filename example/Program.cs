@@ -123,7 +123,9 @@ static void Look()
         {
             List<string> items = new List<string>();
             Describe(panel, items);
-            Console.WriteLine("panel " + panel.name + ": " + string.Join(" ", items));
+            Animator animator = panel.GetComponent<Animator>();
+            string state = animator == null ? null : PlayerLoop.StateOf(animator);
+            Console.WriteLine("panel " + panel.name + (state == null ? string.Empty : " (" + state + ")") + ": " + string.Join(" ", items));
         }
     }
 }
@@ -138,6 +140,11 @@ static void Describe(Transform t, List<string> items)
         }
         Button button = child.GetComponent<Button>();
         Text text = child.GetComponent<Text>();
+        Slider slider = child.GetComponent<Slider>();
+        if (slider != null)
+        {
+            items.Add("slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+        }
         if (button != null)
         {
             List<string> labels = new List<string>();
@@ -151,7 +158,7 @@ static void Describe(Transform t, List<string> items)
         {
             if (text != null && text.text != string.Empty)
             {
-                items.Add("\"" + text.text.Replace("\n", " / ") + "\"");
+                items.Add("\"" + text.text.Replace("\n", " / ") + "\"" + (text.fontSize == 14 ? string.Empty : " (size " + text.fontSize + ")"));
             }
             Describe(child, items);
         }

@@ -80,7 +80,7 @@ public static class GameRun
         {
             if (block.StartsWith("look"))
             {
-                looks.Add(block);
+                looks.Add(block.TrimEnd('\n'));
             }
         }
         return looks;

@@ -55,9 +55,9 @@ public class PlayTests
         Assert.Contains("HEGameKit.ReportScore 1 jellycube_rank", output);
         Assert.Contains("HEGameKit.ReportAchievement ANDROID_ACHIEVEMENT_ID_01 20 True", output);
         Assert.Contains("level level_clear {\"levelName\":\"GameLevel_1\",\"clearRetry\":\"1\"", output);
-        Assert.Contains("panel CongratulationUI: \"Level Clear\" \"half star\" \"no star\" \"no star\" \"no star\" \"no star\" \"Level 1        Difficulty\" [ButtonRetry] [ButtonNext]", looks[0]);
+        Assert.Contains("panel CongratulationUI (CongradulationIn): \"Level Clear\" \"half star\" \"no star\" \"no star\" \"no star\" \"no star\" \"Level 1        Difficulty\" [ButtonRetry] [ButtonNext]", looks[0]);
         Assert.Contains("level level_crown_retry {\"levelName\":\"GameLevel_1\",\"clearRetry\":\"2\"}", output);
-        Assert.Contains("panel CongratulationUI: \"Perfect\" \"crown\" \"half star\"", looks[1]);
+        Assert.Contains("panel CongratulationUI (CongradulationIn): \"Perfect\" \"crown\" \"half star\"", looks[1]);
         Assert.Contains("\"" + LastLevelKey + "\":1", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));
     }
 

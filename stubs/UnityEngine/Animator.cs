@@ -45,6 +45,8 @@ namespace UnityEngine
         [NonSerialized]
         private RuntimeAnimatorController.State m_State;
         [NonSerialized]
+        internal string m_StateName;
+        [NonSerialized]
         private float m_Time;
         [NonSerialized]
         private int m_NextEvent;
@@ -58,6 +60,7 @@ namespace UnityEngine
                 return;
             }
             m_State = state;
+            m_StateName = stateName;
             m_Time = normalizedTime * state.length;
             m_NextEvent = state.events.FindAll(e => e.Key < m_Time).Count;
             if (!s_Playing.Contains(this))
@@ -69,11 +72,14 @@ namespace UnityEngine
         public void Stop()
         {
             m_State = null;
+            m_StateName = null;
             s_Playing.Remove(this);
         }
 
+        // Becoming active starts the animator afresh, in its default state where it names one.
         internal void PlayDefault()
         {
+            Stop();
             if (runtimeAnimatorController != null && runtimeAnimatorController.m_Default != null)
             {
                 Play(runtimeAnimatorController.m_Default, -1, 0);
@@ -103,6 +109,7 @@ namespace UnityEngine
                 }
                 if (a.m_State == null || a.m_NextEvent >= a.m_State.events.Count)
                 {
+                    // The last state played stays the animator's state; only its events are done.
                     s_Playing.Remove(a);
                 }
             }

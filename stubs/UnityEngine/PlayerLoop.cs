@@ -125,6 +125,12 @@ namespace UnityEngine
             }
         }
 
+        // The state an animator last played, for the host to show.
+        public static string StateOf(Animator animator)
+        {
+            return animator.m_StateName;
+        }
+
         private static List<MonoBehaviour> Behaviours(List<GameObject> scene)
         {
             List<MonoBehaviour> list = new List<MonoBehaviour>();
