@@ -152,6 +152,11 @@ static void Describe(Transform t, List<string> items)
             {
                 labels.Add(label.text);
             }
+            Sprite sprite = button.image == null ? null : button.image.sprite;
+            if (sprite != null)
+            {
+                labels.Add("image " + sprite.texture.width + "x" + sprite.texture.height);
+            }
             items.Add("[" + child.name + (labels.Count > 0 ? ": " + string.Join(" ", labels) : string.Empty) + "]");
         }
         else
