@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using System.Threading;
 
 /// <summary>
 /// Runs the built host as a player does: a script of commands on its standard input, in a data folder of
 /// its own (which is also its working folder), returning what it prints. A line "#sleep S" is not sent:
-/// the script waits S real seconds there.
+/// the script waits S real seconds there, once the host has run what came before.
 /// </summary>
 public static class GameRun
 {
@@ -50,25 +51,44 @@ public static class GameRun
         }
         using (Process host = Process.Start(start))
         {
-            string output = null;
-            Thread reader = new Thread(() => output = host.StandardOutput.ReadToEnd());
+            StringBuilder output = new StringBuilder();
+            int echoed = 0;
+            int sent = 0;
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = host.StandardOutput.ReadLine()) != null)
+                {
+                    lock (output)
+                    {
+                        output.Append(line).Append('\n');
+                        echoed += line.StartsWith("> ") ? 1 : 0;
+                    }
+                }
+            });
             reader.Start();
             foreach (string line in script)
             {
                 if (line.StartsWith("#sleep "))
                 {
+                    // The real seconds count from when the host has run every command sent so far.
+                    while (Volatile.Read(ref echoed) < sent && reader.IsAlive)
+                    {
+                        Thread.Sleep(20);
+                    }
                     Thread.Sleep(TimeSpan.FromSeconds(double.Parse(line.Substring(7))));
                 }
                 else
                 {
                     host.StandardInput.WriteLine(line);
                     host.StandardInput.Flush();
+                    sent++;
                 }
             }
             host.StandardInput.Close();
             reader.Join();
             host.WaitForExit();
-            return output;
+            return output.ToString();
         }
     }
 

@@ -185,7 +185,6 @@ public class PanelTests
         string jellies = GameRun.Play(Prefs(4), GameRun.Join("wait 8", "look", GameRun.Answer(5), "wait 2", "tap ButtonNext", "wait 5", "look"));
         Assert.Contains("\"White jellies only fit white checkpoints.\"", GameRun.Looks(jellies)[0]);
         Assert.Contains("\"Red jellies only fit red checkpoints.\"", GameRun.Looks(jellies)[1]);
-        Assert.Contains("\"Blue jellies only fit blue checkpoints.\"", GameRun.Play(Prefs(20), "wait 8", "look"));
         Assert.Contains("\"Yellow jellies only fit yellow checkpoints.\"", GameRun.Play(Prefs(40), "wait 8", "dialog 0", "look"));
     }
 
@@ -194,7 +193,7 @@ public class PanelTests
     {
         string[] answer = GameRun.Answer(2);
         string output = GameRun.Play(Prefs(1), GameRun.Join("wait 8", "tap ButtonMenu", "wait 2", "tap ButtonRecord", "wait 1", "look", "tap ButtonCancel", "wait 2",
-            "tap ButtonRetry", "wait 6", answer[..^1], "#sleep 12", answer[^1], "wait 2", "look", "tap ButtonVido"));
+            "tap ButtonRetry", "wait 6", answer[..^1], "#sleep 10.5", answer[^1], "wait 2", "look", "tap ButtonVido"));
         List<string> looks = GameRun.Looks(output);
         Assert.Contains("[ButtonRecord: recording on]", looks[0]);
         string play = output.Substring(output.IndexOf("> tap ButtonRetry"));

@@ -137,12 +137,6 @@ namespace UnityEngine
             return (Object[])result;
         }
 
-        public static Object Instantiate(Object original)
-        {
-            GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
-            return Instantiate(original, source.transform.position, Quaternion.identity);
-        }
-
         // Copies the whole hierarchy; references that pointed inside the original point to the copies.
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {

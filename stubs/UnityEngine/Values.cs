@@ -18,11 +18,6 @@ namespace UnityEngine
         {
             return new Vector3(v.x, v.y, 0);
         }
-
-        public static implicit operator Vector2(Vector3 v)
-        {
-            return new Vector2(v.x, v.y);
-        }
     }
 
     public struct Vector3
@@ -41,11 +36,6 @@ namespace UnityEngine
         public static Vector3 zero
         {
             get { return new Vector3(0, 0, 0); }
-        }
-
-        public float magnitude
-        {
-            get { return (float)Math.Sqrt(x * x + y * y + z * z); }
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
