@@ -54,9 +54,9 @@ public class BranchTests
         Text count = new GameObject("Count").AddComponent<Text>();
         BacKSpaceUI panel = InProcess.Make<BacKSpaceUI>("resumeCount", count);
         Button free = AddButton(panel, "GetFree");
-        InProcess.Set(panel, "GetFree", free);
+        MainScene.Set(panel, "GetFree", free);
         panel.InitSuper();
-        InProcess.Set(HESingleton<BackSpace>.Instance, "resume", new GameObject("Resume").AddComponent<Text>());
+        MainScene.Set(HESingleton<BackSpace>.Instance, "resume", new GameObject("Resume").AddComponent<Text>());
         int before = HESingleton<BackSpace>.Instance.GetResumeCount();
 
         Advertisement.s_Result = ShowResult.Skipped;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -25,24 +24,10 @@ public class InProcess
         T component = go.AddComponent<T>();
         for (int i = 0; i < fields.Length; i += 2)
         {
-            Set(component, (string)fields[i], fields[i + 1]);
+            MainScene.Set(component, (string)fields[i], fields[i + 1]);
         }
         go.SetActive(true);
         return component;
-    }
-
-    public static void Set(object target, string field, object value)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(target, value);
-                return;
-            }
-        }
-        throw new ArgumentException(field);
     }
 
     // Everything the game prints while the action runs.
