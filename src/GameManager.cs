@@ -34,7 +34,6 @@ public class GameManager : Singleton<GameManager>
             m_CheckPoints = value;
             m_LevelFinished = false;
         }
-        get { return m_CheckPoints; }
     }
 
     public void CheckGame()

@@ -18,7 +18,7 @@ public class OperationToExcel : HESingleton<OperationToExcel>
 
 	public void StoreData()
 	{
-		FileStream f = new FileStream("test.csv", FileMode.OpenOrCreate, FileAccess.ReadWrite);
+		FileStream f = new FileStream("test.csv", FileMode.Create, FileAccess.ReadWrite);
 		StreamWriter sr = new StreamWriter(f);
 		// Ends the recorded moves with a ";#" marker.
 		m_Data += ";#";

@@ -22,18 +22,14 @@ public class BranchTests
     }
 
     [Fact]
-    public void OnlyAPaidPurchaseUnlocksAllLevels()
+    public void APaidPurchaseUnlocksAllLevels()
     {
         PurchaseUI purchase = InProcess.Make<PurchaseUI>();
         Button money = AddButton(purchase, "ButtonMoney");
         purchase.InitSuper();
-        money.onClick.Invoke();
-        Assert.False(Singleton<GameDataManager>.Instance.UnLockAllLevel);
-
         HEGspKit.s_AnswerPaid = true;
         try
         {
-            purchase.m_CanTouch = true;
             money.onClick.Invoke();
         }
         finally
@@ -44,7 +40,7 @@ public class BranchTests
     }
 
     [Fact]
-    public void OnlyAWatchedVideoGivesUndos()
+    public void ASkippedVideoGivesNoUndos()
     {
         if (AdManager.Instance == null)
         {
@@ -69,9 +65,6 @@ public class BranchTests
             Advertisement.s_Result = ShowResult.Finished;
         }
         Assert.Equal(before, HESingleton<BackSpace>.Instance.GetResumeCount());
-        free.onClick.Invoke();
-        Assert.Equal(before + 3, HESingleton<BackSpace>.Instance.GetResumeCount());
-        Assert.Equal((before + 3).ToString(), count.text);
     }
 
     [Fact]

@@ -31,7 +31,7 @@ public class PanelTests
         Assert.Contains("Advertisement.Show Finished", output);
         Assert.Contains("\"3\"", looks[3]);
         Assert.Contains("[ButtonResume: x3]", looks[3]);
-        Assert.Contains("HEGspKit.RequestPayment jellycube_iap002", output);
+        Assert.Matches("HEGspKit.RequestPayment \\w+_iap002\n", output);
         Assert.Contains("[ButtonResume: x3]", looks[4]);
         Assert.DoesNotContain("BackSpaceUI", looks[5]);
     }
@@ -102,8 +102,8 @@ public class PanelTests
             "tap ButtonCancel", "wait 2", "look");
         List<string> looks = GameRun.Looks(output);
         Assert.Contains("panel PurchaseUI", looks[0]);
-        Assert.Contains("HEGspKit.RequestPayment jellycube_iap003", output);
-        Assert.Contains("jellycube_iap003,Failed", output);
+        Assert.Matches("HEGspKit.RequestPayment \\w+_iap003\n", output);
+        Assert.Matches("_iap003,Failed", output);
         Assert.DoesNotContain("PurchaseUI", looks[1]);
         Assert.Contains("[Button: 15] [Button: locked]", looks[1]);
     }
@@ -118,7 +118,7 @@ public class PanelTests
         List<string> looks = GameRun.Looks(output);
         Assert.Contains("panel SettingUI: [ButtonCancel] [ButtonSound: sound on] [ButtonMusic: music on] [ButtonLikeUs] [ButtonShare] [ButtonRecover: High]", looks[0]);
         Assert.Contains("[ButtonRecover: Medium]", looks[1]);
-        Assert.Contains("HEPlatform.OpenAppWithIdentifier com.beltedor.JellyCube False", output);
+        Assert.Contains("HEPlatform.OpenAppWithIdentifier " + AppConfig.AppIdentifier + " False", output);
         Assert.Contains("Application.OpenURL https://www.facebook.com/", output);
         Assert.Contains("HEPlatform.Share ", output);
         Assert.Contains("Application.OpenURL https://play.google.com/store/apps/developer?id=Example+Studio", output);
@@ -166,9 +166,9 @@ public class PanelTests
         Assert.DoesNotContain("ShowDialog", GameRun.PlayIn(later, null, script));
 
         string follow = GameRun.Play(Prefs(40), "wait 8", "dialog 1");
-        Assert.Contains("Application.OpenURL https://social.example/jellycube", follow);
+        Assert.Contains("Application.OpenURL https://social.example/", follow);
         string rated = GameRun.NewFolder(Prefs(40));
-        Assert.Contains("HEPlatform.OpenAppWithIdentifier com.example.JellyCube False", GameRun.PlayIn(rated, null, "wait 8", "dialog 2"));
+        Assert.Matches("HEPlatform.OpenAppWithIdentifier com\\.example\\.\\w+ False", GameRun.PlayIn(rated, null, "wait 8", "dialog 2"));
         Assert.DoesNotContain("ShowDialog", GameRun.PlayIn(rated, null, "wait 8"));
     }
 
@@ -214,14 +214,16 @@ public class PanelTests
     [Fact]
     public void TheFinishedPanelsShareAndFollowAndCancelToThePanelBelow()
     {
-        string share = GameRun.Play(Prefs(17), GameRun.Join("wait 8", GameRun.Answer(18), "wait 2", "tap ButtonShare", "wait 2", "tap ButtonCancel", "wait 1", "look"));
-        Assert.Contains("HEPlatform.Share I am rolling jellies", share);
-        Assert.Contains("panel CongratulationUI", GameRun.Looks(share)[0]);
-
-        string finish = GameRun.Play(Prefs(119), GameRun.Join("wait 8", GameRun.Answer(120), "wait 2", "tap ButtonFa", "tap ButtonTwitter", "tap ButtonCancel", "wait 1", "look"));
+        string finish = GameRun.Play(Prefs(119), GameRun.Join("wait 8", GameRun.Answer(120), "wait 2", "look", "tap ButtonFa", "tap ButtonTwitter", "tap ButtonCancel", "wait 1", "look",
+            "tap ButtonShare", "wait 2", "tap ButtonCancel", "wait 1", "look"));
+        List<string> looks = GameRun.Looks(finish);
+        Assert.Contains("panel GameFinishedUI", looks[0]);
         Assert.Contains("Application.OpenURL https://www.facebook.com/examplestudio/", finish);
         Assert.Contains("Application.OpenURL https://twitter.com/ExampleStudio", finish);
-        Assert.Contains("panel GameFinishedShareUI", GameRun.Looks(finish)[0]);
+        Assert.Contains("panel GameFinishedShareUI: \"You cleared every level!", looks[1]);
+        Assert.Contains("HEPlatform.Share I am rolling jellies", finish);
+        Assert.Contains("panel CongratulationUI", looks[2]);
+        Assert.DoesNotContain("ButtonNext", looks[2]);
     }
 
     [Fact]

@@ -52,7 +52,7 @@ public class PlayTests
             "tap ButtonRetry", "wait 5", "swipe right", "swipe right", "swipe up", "wait 2", "look");
         List<string> looks = GameRun.Looks(output);
         Assert.Contains("AudioSource.PlayOneShot Victory", output);
-        Assert.Contains("HEGameKit.ReportScore 1 jellycube_rank", output);
+        Assert.Matches("HEGameKit.ReportScore 1 \\w+_rank\n", output);
         Assert.Contains("HEGameKit.ReportAchievement ANDROID_ACHIEVEMENT_ID_01 20 True", output);
         Assert.Contains("level level_clear {\"levelName\":\"GameLevel_1\",\"clearRetry\":\"1\"", output);
         Assert.Contains("panel CongratulationUI (CongradulationIn): \"Level Clear\" \"half star\" \"no star\" \"no star\" \"no star\" \"no star\" \"Level 1        Difficulty\" [ButtonRetry] [ButtonNext]", looks[0]);
@@ -82,6 +82,7 @@ public class PlayTests
             answer, "wait 2", "key escape", "wait 5", "look"));
         List<string> looks = GameRun.Looks(output);
         Assert.Contains("jelly Player (5.5, 0.5, 1.5)", looks[0]);
+        Assert.Contains("panel LevelUI: \"half star\"", looks[0]);
         Assert.Contains("level level_clear {\"levelName\":\"GameLevel_2\",\"clearRetry\":\"2\"", output);
         Assert.Contains("jelly Player (5.5, 0.5, 1.5)", looks[1]);
         Assert.DoesNotContain("CongratulationUI", looks[1]);
@@ -131,19 +132,16 @@ public class PlayTests
             {
                 script.Add("tap ButtonCancel");
             }
-            script.Add(level < 120 ? "tap ButtonNext" : "look");
+            if (level < 120)
+            {
+                script.Add("tap ButtonNext");
+            }
             script.Add("wait 4");
         }
-        script.AddRange(new[] { "tap ButtonCancel", "wait 1", "look", "tap ButtonCancel", "wait 1", "look" });
         string output = GameRun.Play(GameRun.FreshStart, script.ToArray());
         for (int level = 1; level <= 120; level++)
         {
             Assert.Contains("level_clear {\"levelName\":\"GameLevel_" + level + "\"", output);
         }
-        List<string> looks = GameRun.Looks(output);
-        Assert.Contains("panel GameFinishedUI", looks[0]);
-        Assert.Contains("panel GameFinishedShareUI: \"You cleared every level!", looks[1]);
-        Assert.Contains("panel CongratulationUI", looks[2]);
-        Assert.DoesNotContain("ButtonNext", looks[2]);
     }
 }

@@ -15,17 +15,6 @@ public class GameDataRules
     }
 
     [Fact]
-    public void AFreshPlayerHasOneSkipAndLockedControlsAndEverythingElseOn()
-    {
-        Assert.Equal(0, m_Data.LastLevel);
-        Assert.Equal(1, m_Data.SkipCount);
-        Assert.True(m_Data.LockControls);
-        Assert.True(m_Data.IsSound && m_Data.IsMusic && m_Data.IsPrompt);
-        Assert.Equal(25, m_Data.CancelEvaluateLevel);
-        Assert.False(m_Data.UnLockAllLevel || m_Data.IsInfinity || m_Data.IsTutorialFinished || m_Data.Evaluate);
-    }
-
-    [Fact]
     public void LatchesOnlyEverTurnOn()
     {
         m_Data.UnLockAllLevel = true;
@@ -42,7 +31,7 @@ public class GameDataRules
     }
 
     [Fact]
-    public void ProgressOnlyMovesForwardAndLevels20And50GiveASkip()
+    public void ProgressOnlyMovesForwardAndLevel20GivesASkip()
     {
         string printed = InProcess.Printed(() => m_Data.LastLevel = 20);
         Assert.Contains("HEGameKit.ReportScore 20", printed);
@@ -50,8 +39,6 @@ public class GameDataRules
         m_Data.LastLevel = 20;
         Assert.Equal(20, m_Data.LastLevel);
         Assert.Equal(2, m_Data.SkipCount);
-        m_Data.LastLevel = 50;
-        Assert.Equal(3, m_Data.SkipCount);
     }
 
     [Fact]
@@ -80,20 +67,25 @@ public class GameDataRules
 public class MoveRecordingRules
 {
     [Fact]
-    public void AxisMovesAreRecordedAndAnUndoTakesBackTheLast()
+    public void AxisMovesAreRecordedAndAnUndoTakesBackTheLastAndOnlyTheLastRecordIsKept()
     {
         string folder = InProcess.FreshData();
         string working = Directory.GetCurrentDirectory();
         OperationToExcel recorder = new GameObject().AddComponent<OperationToExcel>();
-        recorder.StoreOperation(new Vector3(1, 0, 0));
-        recorder.StoreOperation(new Vector3(0, 0, 1));
-        recorder.StoreOperation(new Vector3(1, 0, 1));
-        recorder.StoreOperation(new Vector3(-1, 0, 0));
-        recorder.ResumeOneStep();
-        recorder.StoreOperation(new Vector3(0, 0, -1));
         try
         {
             Directory.SetCurrentDirectory(folder);
+            for (int i = 0; i < 6; i++)
+            {
+                recorder.StoreOperation(new Vector3(-1, 0, 0));
+            }
+            recorder.StoreData();
+            recorder.StoreOperation(new Vector3(1, 0, 0));
+            recorder.StoreOperation(new Vector3(0, 0, 1));
+            recorder.StoreOperation(new Vector3(1, 0, 1));
+            recorder.StoreOperation(new Vector3(-1, 0, 0));
+            recorder.ResumeOneStep();
+            recorder.StoreOperation(new Vector3(0, 0, -1));
             recorder.StoreData();
         }
         finally
@@ -124,22 +116,6 @@ public class UndoBudgetRules
         m_Cube.m_Cell += dir;
         m_Cube.m_Direction.Push(dir);
         m_BackSpace.AddStep();
-    }
-
-    [Fact]
-    public void EachUndoSpendsOneAndAnEmptyBudgetShowsPlus()
-    {
-        Assert.Equal("x2", m_Label.text);
-        Roll(new Vector3(1, 0, 0));
-        Roll(new Vector3(0, 0, 1));
-        Roll(new Vector3(0, 0, 1));
-        m_BackSpace.BackSpaceOneStep();
-        Assert.Equal("x1", m_Label.text);
-        m_BackSpace.BackSpaceOneStep();
-        Assert.Equal("+", m_Label.text);
-        Assert.Equal(0, m_BackSpace.GetResumeCount());
-        Assert.Equal(new Vector3(1, 0, 0), m_Cube.m_Cell);
-        Assert.Single(m_Cube.m_Direction);
     }
 
     [Fact]

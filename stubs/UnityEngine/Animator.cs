@@ -1,6 +1,7 @@
 // Stand-in for Unity's Animator and RuntimeAnimatorController. A controller lists states, each with a
 // length and events (time, method name); playing a state sends its events to the object's behaviours
-// at their times. A controller's default state plays when the object becomes active.
+// at their times, and a state that gives a scale leaves the object at that scale when it ends. A
+// controller's default state plays when the object becomes active.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -12,6 +13,7 @@ namespace UnityEngine
         internal class State
         {
             public float length;
+            public Vector3? scale;
             public List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
         }
 
@@ -24,6 +26,11 @@ namespace UnityEngine
             foreach (JsonNode node in json["states"].AsArray())
             {
                 State state = new State { length = (float)node["length"] };
+                JsonArray scale = node["scale"] as JsonArray;
+                if (scale != null)
+                {
+                    state.scale = new Vector3((float)scale[0], (float)scale[1], (float)scale[2]);
+                }
                 if (node["events"] != null)
                 {
                     foreach (JsonNode e in node["events"].AsArray())
@@ -107,9 +114,13 @@ namespace UnityEngine
                         }
                     }
                 }
-                if (a.m_State == null || a.m_NextEvent >= a.m_State.events.Count)
+                if (a.m_State == null || a.m_NextEvent >= a.m_State.events.Count && (a.m_State.scale == null || a.m_Time >= a.m_State.length))
                 {
-                    // The last state played stays the animator's state; only its events are done.
+                    // The last state played stays the animator's state; only its events and scale are done.
+                    if (a != null && a.isActiveAndEnabled && a.m_State != null && a.m_State.scale != null)
+                    {
+                        a.transform.localScale = a.m_State.scale.Value;
+                    }
                     s_Playing.Remove(a);
                 }
             }

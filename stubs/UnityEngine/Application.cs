@@ -30,7 +30,6 @@ namespace UnityEngine
         Moved,
         Stationary,
         Ended,
-        Canceled,
     }
 
     public enum TextureFormat

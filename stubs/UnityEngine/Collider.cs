@@ -96,13 +96,12 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
 
         internal override bool Bounds(out Vector3 min, out Vector3 max)
         {
             Vector3 scale = transform.lossyScale;
-            Vector3 c = transform.position + Vector3.Scale(scale, center);
+            Vector3 c = transform.position;
             Vector3 half = Vector3.Scale(scale, size) * 0.5f;
             half = new Vector3(Mathf.Abs(half.x), Mathf.Abs(half.y), Mathf.Abs(half.z));
             min = c - half;

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Object: names, lifetime (a destroyed object equals null), Instantiate and
 // the Find functions over the running scene.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -114,7 +113,7 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type)
         {
             List<Object> found = new List<Object>();
-            foreach (GameObject go in Scene.All(false))
+            foreach (GameObject go in Scene.All())
             {
                 if (type == typeof(GameObject))
                 {
@@ -207,8 +206,8 @@ namespace UnityEngine
             }
         }
 
-        // Copies what Unity would serialize: objects (remapped), arrays and lists, structs and plain
-        // values. Other references keep the value the new component was constructed with.
+        // Copies what Unity would serialize: objects (remapped), structs and plain values. Other
+        // references keep the value the new component was constructed with.
         private static object CopyValue(object value, Dictionary<Object, Object> map, out bool copied)
         {
             copied = true;
@@ -220,26 +219,6 @@ namespace UnityEngine
             {
                 Object mapped;
                 return map.TryGetValue((Object)value, out mapped) ? mapped : value;
-            }
-            if (value is Array)
-            {
-                Array array = (Array)((Array)value).Clone();
-                for (int i = 0; i < array.Length; i++)
-                {
-                    array.SetValue(CopyValue(array.GetValue(i), map, out copied), i);
-                }
-                copied = true;
-                return array;
-            }
-            if (value is IList && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
-            {
-                IList list = (IList)Activator.CreateInstance(value.GetType());
-                foreach (object item in (IList)value)
-                {
-                    list.Add(CopyValue(item, map, out copied));
-                }
-                copied = true;
-                return list;
             }
             if (value.GetType().IsValueType)
             {

@@ -54,7 +54,7 @@ namespace UnityEngine
             DateTime frameStart = DateTime.UtcNow;
             Time.time += Time.deltaTime;
 
-            List<GameObject> scene = Scene.All(false);
+            List<GameObject> scene = Scene.All();
             List<MonoBehaviour> behaviours = Behaviours(scene);
             foreach (MonoBehaviour b in behaviours)
             {
@@ -119,7 +119,7 @@ namespace UnityEngine
 
         public static void ApplicationPause(bool paused)
         {
-            foreach (MonoBehaviour b in Behaviours(Scene.All(false)))
+            foreach (MonoBehaviour b in Behaviours(Scene.All()))
             {
                 Send(b, "OnApplicationPause", paused);
             }
@@ -271,12 +271,12 @@ namespace UnityEngine
     {
         internal static List<GameObject> Roots = new List<GameObject>();
 
-        internal static List<GameObject> All(bool includeInactive)
+        internal static List<GameObject> All()
         {
             List<GameObject> list = new List<GameObject>();
             foreach (GameObject root in Roots.ToArray())
             {
-                Collect(root, includeInactive || root.activeInHierarchy, includeInactive, list);
+                Collect(root, root.activeInHierarchy, false, list);
             }
             return list;
         }

@@ -30,14 +30,10 @@ namespace UnityEngine
                     {
                         m_Bytes = await response.Content.ReadAsByteArrayAsync();
                     }
-                    else
-                    {
-                        error = ((int)response.StatusCode).ToString();
-                    }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    error = e.Message;
+                    // A failed download leaves no bytes.
                 }
                 m_Done = true;
                 Interlocked.Decrement(ref s_Pending);
@@ -48,8 +44,6 @@ namespace UnityEngine
         {
             get { return m_Done; }
         }
-
-        public string error { get; private set; }
 
         public string text
         {
