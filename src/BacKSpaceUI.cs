@@ -17,7 +17,7 @@ public class BacKSpaceUI : BaseUI
     {
 
         Debug.Log("LayerShop message is :" + e.Message);
-        Singleton<SoundManager>.Instance.PlayPause(false);
+        Singleton<SoundManager>.Instance.PlayPause(true);
         string[] values = e.Message.Split(new char[] { ',' });
 
         string str = values[1];

@@ -81,9 +81,9 @@ public class BackSpace : HESingleton<BackSpace>
             return;
         }
 
-        // Needs both budget and at least one recorded step. With budget but no steps, the press
-        // does nothing.
-        if (m_ResumeCount > 0 && m_StepCount > 0)
+        // Needs budget (or unlimited undo) and at least one recorded step. With budget but no
+        // steps, the press does nothing.
+        if ((m_ResumeCount > 0 || Singleton<GameDataManager>.Instance.IsInfinity) && m_StepCount > 0)
         {
             m_CircleCount = 0;
 
@@ -95,27 +95,23 @@ public class BackSpace : HESingleton<BackSpace>
             // loop.
             while (m_ResumeMoreStep)
             {
-
+                // Once per popped round, plus once more after the loop.
+                bool tempMark = true;
                 foreach (CubeController tmp in m_Cube)
                 {
-                    bool tempMark = true;
                     if (tmp.m_Direction.Count > 0)
                     {
                         if (m_CircleCount > 0)
                         {
                             if (tempMark)
                             {
-                                // tempMark resets for each cube, so this runs once per popped
-                                // entry, plus once more after the loop.
                                 HESingleton<OperationToExcel>.Instance.ResumeOneStep();
                                 tempMark = false;
                             }
                             tmp.m_Direction.Pop();
                         }  //第一次不会移除
 
-                        Vector3 vec = tmp.m_Direction.Peek();
-
-                        if (vec != Vector3.zero)
+                        if (tmp.m_Direction.Count == 0 || tmp.m_Direction.Peek() != Vector3.zero)
                         {
                             m_ResumeMoreStep = false;
                         }
@@ -136,8 +132,9 @@ public class BackSpace : HESingleton<BackSpace>
             if (Singleton<GameDataManager>.Instance.IsInfinity == false)
                 m_ResumeCount--;
             m_StepCount--;
-            // Zero left shows "+". The next press then opens BackSpaceUI instead of undoing.
-            if (m_ResumeCount == 0)
+            // Zero left shows "+" unless undo is unlimited. The next press then opens BackSpaceUI
+            // instead of undoing.
+            if (m_ResumeCount == 0 && Singleton<GameDataManager>.Instance.IsInfinity == false)
             {
                 resume.GetComponent<Text>().text = "+";
             }

@@ -28,7 +28,11 @@ public class CheckPoint : MonoBehaviour
 
     void OnTriggerExit(Collider collider)
     {
-        // Any collider leaving clears success, whatever its tag.
-        m_Success = false;
+        // Only a cube of the matching tag leaving clears success.
+        var v = collider.transform.GetComponentInParent<CubeController>();
+        if (v != null && v.m_CubeTag == m_CubeTag)
+        {
+            m_Success = false;
+        }
     }
 }

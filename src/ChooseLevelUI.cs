@@ -447,6 +447,8 @@ public class ChooseLevelUI : BaseUI
         CameraController.Instance.SwitchAbbreviatedWorld(CameraController.MoveType.Default);
         HESingleton<UIManager>.Instance.HideUI(UIManager.UIType.ChooseLevelUI);
         GameManager.Instance.ReloadLevel(m_ClickedId);
+        // Cleared so that a second tap during the key shake, which invoked SkipLevel again, skips nothing.
+        m_ClickedId = 0;
         Singleton<SoundManager>.Instance.PlayMagicSkip();
     }
 

@@ -69,6 +69,10 @@ public class CongratulationUI : BaseUI
             buttonNext.gameObject.SetActive(false);
 
         }
+        else
+        {
+            buttonNext.gameObject.SetActive(true);
+        }
         // The video button needs recording on, available, and a single-recording time of at least
         // 100000000 in Statistices' units.
         if (Singleton<GameDataManager>.Instance.IsRecord == false || (Statistices.Instance.IsSupported() == false && Singleton<GameDataManager>.Instance.IsRecordingAvailable == false) ||

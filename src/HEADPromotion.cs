@@ -44,6 +44,11 @@ public class HEADPromotion : HESingleton<HEADPromotion>
 		else
 		{
 			Hashtable data = MiniJSON.jsonDecode(www.text) as Hashtable;
+			if (data == null || !(data["ImageUrl"] is string))
+			{
+				m_Delegate("failed", null, null, null);
+				yield break;
+			}
 			string linkUrl = data["LinkUrl"] as string;
 			string imageUrl = data["ImageUrl"] as string;
 			string bundleId = data["bundleId"] as string;
@@ -83,14 +88,15 @@ public class HEADPromotion : HESingleton<HEADPromotion>
 		Debug.Log("LoadRemoteImage--->begin download");
 		WWW www = new WWW(imageUrl);
 		yield return www;
-		if (!www.isDone)
+		// A failed download or an answer that is no image leaves LoadImage false.
+		Texture2D texture = new Texture2D(0, 0);
+		if (!www.isDone || !texture.LoadImage(www.bytes))
 		{
 			Debug.Log("LoadRemoteImage--->download failed");
 			m_Delegate("failed", null, null, null);
 		}
 		else
 		{
-			Texture2D texture = www.texture;
 			byte[] pngData = texture.EncodeToPNG();
 			// The image is written as PNG before success is reported.
 			System.IO.File.WriteAllBytes(filePath, pngData);

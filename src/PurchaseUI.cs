@@ -22,7 +22,7 @@ public class PurchaseUI : BaseUI
 	public void PaymentComplete(object sender, HEGameLibEventArgs e)
 	{
 		Debug.Log("LayerShop message is :" + e.Message);
-		Singleton<SoundManager>.Instance.PlayPause(false);
+		Singleton<SoundManager>.Instance.PlayPause(true);
 
 		string[] idWithResult = e.Message.Split(',');
 		string productId = idWithResult[0];

@@ -63,7 +63,7 @@ public class SettingUI : BaseUI
 	public void PaymentComplete(object sender, HEGameLibEventArgs e)
 	{
 		Debug.Log("LayerShop message is :" + e.Message);
-		Singleton<SoundManager>.Instance.PlayPause(false);
+		Singleton<SoundManager>.Instance.PlayPause(true);
 
 		string[] idWithResult = e.Message.Split(',');
 		string productId = idWithResult[0];

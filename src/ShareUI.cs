@@ -147,6 +147,7 @@ public class ShareUI : BaseUI
 		screenShot.Apply();
 		//创建一个byte类型的battey数组，然后把图片的转成PG格式，再赋值给bytes数组
 		byte[] bytes = screenShot.EncodeToPNG();
+		Destroy(screenShot);
 		// 格式指定为PNG
 		string filename = Application.persistentDataPath + "/Screenshot1.png";
 		System.IO.File.WriteAllBytes(filename, bytes);

@@ -38,7 +38,7 @@ public class SoundManager : Singleton<SoundManager>
                 return;
             }
 
-            if (m_Source.isPlaying == false)
+            if (m_Source.isPlaying == false && m_PauseMusic == false)
             {
                 if (m_Source.clip == m_Music[0])
                 {

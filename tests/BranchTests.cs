@@ -36,6 +36,9 @@ public class BranchTests
         {
             HEGspKit.s_AnswerPaid = false;
         }
+        // The store answers in the next frame; only its answer is run here.
+        PlayerLoop.s_Answers.ForEach(answer => answer());
+        PlayerLoop.s_Answers.Clear();
         Assert.True(Singleton<GameDataManager>.Instance.UnLockAllLevel);
     }
 

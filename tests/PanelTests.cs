@@ -103,7 +103,7 @@ public class PanelTests
         List<string> looks = GameRun.Looks(output);
         Assert.Contains("panel PurchaseUI", looks[0]);
         Assert.Matches("HEGspKit.RequestPayment \\w+_iap003\n", output);
-        Assert.Matches("_iap003,Failed", output);
+        Assert.Matches("AudioSource.Pause (Music\\d)\n.*\n.*_iap003,Failed\nAudioSource.Play \\1\n", output);
         Assert.DoesNotContain("PurchaseUI", looks[1]);
         Assert.Contains("[Button: 15] [Button: locked]", looks[1]);
     }
@@ -215,7 +215,7 @@ public class PanelTests
     public void TheFinishedPanelsShareAndFollowAndCancelToThePanelBelow()
     {
         string finish = GameRun.Play(Prefs(119), GameRun.Join("wait 8", GameRun.Answer(120), "wait 2", "look", "tap ButtonFa", "tap ButtonTwitter", "tap ButtonCancel", "wait 1", "look",
-            "tap ButtonShare", "wait 2", "tap ButtonCancel", "wait 1", "look"));
+            "tap ButtonShare", "wait 2", "tap ButtonCancel", "wait 1", "look", "tap ButtonMenu", "wait 3", "tap 3", "wait 6", GameRun.Answer(3), "wait 2", "look"));
         List<string> looks = GameRun.Looks(finish);
         Assert.Contains("panel GameFinishedUI", looks[0]);
         Assert.Contains("Application.OpenURL https://www.facebook.com/examplestudio/", finish);
@@ -224,6 +224,7 @@ public class PanelTests
         Assert.Contains("HEPlatform.Share I am rolling jellies", finish);
         Assert.Contains("panel CongratulationUI", looks[2]);
         Assert.DoesNotContain("ButtonNext", looks[2]);
+        Assert.Contains("[ButtonNext]", looks[3]);
     }
 
     [Fact]

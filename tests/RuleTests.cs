@@ -129,6 +129,32 @@ public class UndoBudgetRules
         Assert.Equal("x2", m_Label.text);
         Assert.Equal(new Vector3(1, 0, 0), m_Cube.m_Cell);
     }
+
+    [Fact]
+    public void UnlimitedUndoBoughtOnceTheBudgetIsSpentStillTakesMovesBack()
+    {
+        Vector3 right = new Vector3(1, 0, 0);
+        for (int i = 0; i < 2; i++)
+        {
+            Roll(right);
+            m_BackSpace.BackSpaceOneStep();
+        }
+        Assert.Equal("+", m_Label.text);
+        Singleton<GameDataManager>.Instance.IsInfinity = true;
+        Roll(right);
+        m_BackSpace.BackSpaceOneStep();
+        Assert.Equal(Vector3.zero, m_Cube.m_Cell);
+        Assert.Equal("∞", m_Label.text);
+    }
+
+    [Fact]
+    public void AWalkBackThroughStillMovesEndsWhereAHistoryRunsOut()
+    {
+        Roll(Vector3.zero);
+        m_BackSpace.BackSpaceOneStep();
+        Assert.Empty(m_Cube.m_Direction);
+        Assert.Equal("x1", m_Label.text);
+    }
 }
 
 [Collection("InProcess")]

@@ -1,7 +1,7 @@
 // Stand-in for the platform kit (HEPlatform, HEGameKit, HEGspKit, HEShareKit): dialogs, sharing, screen
 // recording, local notifications, game centre, analytics and billing. No platform is reached: each call
 // prints one line that starts with Class.Member and shows its arguments. A dialog keeps its callback
-// until the host answers it; billing always answers unpaid.
+// until the host answers it; billing always answers unpaid, in the next frame.
 using System;
 using System.Runtime.CompilerServices;
 using HEGamePlatformKit;
@@ -130,10 +130,15 @@ public static class HEGspKit
     public static void RequestPayment(string productId)
     {
         HEPlatform.Print("HEGspKit.RequestPayment", productId);
-        if (PaymentComplete != null)
+        // The store answers once its screen has closed, in the next frame.
+        HEGameLibEventArgs answer = new HEGameLibEventArgs(productId + (s_AnswerPaid ? ",Success" : ",Failed"));
+        PlayerLoop.s_Answers.Add(() =>
         {
-            PaymentComplete(null, new HEGameLibEventArgs(productId + (s_AnswerPaid ? ",Success" : ",Failed")));
-        }
+            if (PaymentComplete != null)
+            {
+                PaymentComplete(null, answer);
+            }
+        });
     }
 
     public static void DC101(string category, string action, string values)

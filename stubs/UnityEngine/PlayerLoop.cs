@@ -20,6 +20,8 @@ namespace UnityEngine
         internal static List<PendingInvoke> s_Invokes = new List<PendingInvoke>();
         internal static List<Coroutine> s_Coroutines = new List<Coroutine>();
         internal static List<Object> s_PendingDestroy = new List<Object>();
+        // Answers of the platform (the store's), given to the game after the next frame's Update.
+        internal static List<Action> s_Answers = new List<Action>();
         private static Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
         public static bool QuitRequested { get; internal set; }
@@ -66,6 +68,19 @@ namespace UnityEngine
             }
             Collider.Step(scene);
             SendToStarted(behaviours, "Update");
+            List<Action> answers = new List<Action>(s_Answers);
+            s_Answers.Clear();
+            foreach (Action answer in answers)
+            {
+                try
+                {
+                    answer();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e.ToString());
+                }
+            }
 
             List<PendingInvoke> due = s_Invokes.FindAll(i => i.time <= Time.time);
             s_Invokes.RemoveAll(i => i.time <= Time.time);

@@ -45,19 +45,14 @@ namespace UnityEngine
             get { return m_Done; }
         }
 
+        public byte[] bytes
+        {
+            get { return m_Bytes; }
+        }
+
         public string text
         {
             get { return System.Text.Encoding.UTF8.GetString(m_Bytes); }
-        }
-
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(0, 0);
-                t.LoadImage(m_Bytes);
-                return t;
-            }
         }
     }
 
