@@ -10,13 +10,13 @@ public class Alignment : MonoBehaviour
     private Transform m_Transform;
     private bool m_ShowStatus = true;
     private float m_PosY;
-    private Vector3 m_DefalutPosition;
+    private Vector3 m_DefaultPosition;
     void Awake()
     {
         m_Transform = transform;
-        m_DefalutPosition = m_Transform.localPosition;
+        m_DefaultPosition = m_Transform.localPosition;
         // The resting x is fixed at -405 whatever the scene set; y and z are kept.
-        m_DefalutPosition = new Vector3(-405f, m_DefalutPosition.y, m_DefalutPosition.z);
+        m_DefaultPosition = new Vector3(-405f, m_DefaultPosition.y, m_DefaultPosition.z);
         m_PosY = m_Transform.localPosition.y;
     }
 
@@ -102,7 +102,7 @@ public class Alignment : MonoBehaviour
     public void InitPosition(float posX)
     {
         Vector3 vec = new Vector3(posX, 0 , 0);
-        m_Transform.localPosition = m_DefalutPosition - vec;
+        m_Transform.localPosition = m_DefaultPosition - vec;
     }
 
     public float GetLocalPositionX()

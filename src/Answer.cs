@@ -34,7 +34,7 @@ public class Answer : HESingleton<Answer>
             {
                 // Best step is the field count minus one. Writes happen only until StoreAnswer
                 // latches true after the last level.
-                Singleton<GameDataManager>.Instance.SetBestSetp(i + 1, Array[i].Length - 1);
+                Singleton<GameDataManager>.Instance.SetBestStep(i + 1, Array[i].Length - 1);
                 if (i == lineArray.Length - 1)
                 {
                     Singleton<GameDataManager>.Instance.StoreAnswer = true;

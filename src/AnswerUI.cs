@@ -55,7 +55,7 @@ public class AnswerUI : BaseUI
 
     public override void DidHideUI()
     {
-        if (Singleton<LevelManager>.Instance.IsMoveBube)
+        if (Singleton<LevelManager>.Instance.IsMoveCube)
         {
             Singleton<LevelManager>.Instance.LoadLevel(Singleton<LevelManager>.Instance.GetCurrentLevelIndex());
         }
@@ -130,7 +130,7 @@ public class AnswerUI : BaseUI
             animator.Play("ShowSlider", -1, 0f);
             HESingleton<Answer>.Instance.StopPlayAnswer();
 
-            if (Singleton<LevelManager>.Instance.IsMoveBube)
+            if (Singleton<LevelManager>.Instance.IsMoveCube)
             {
                 Singleton<LevelManager>.Instance.LoadLevel(Singleton<LevelManager>.Instance.GetCurrentLevelIndex());
             }

@@ -30,11 +30,11 @@ public class BacKSpaceUI : BaseUI
 
     }
 
-    Vector3 m_DefalutPos = Vector3.zero;
+    Vector3 m_DefaultPos = Vector3.zero;
 
     public override void DidInitUI()
     {
-        m_DefalutPos = GetFree.transform.position;
+        m_DefaultPos = GetFree.transform.position;
         animator = GetComponent<Animator>();
         HEGspKit.PaymentComplete = PaymentComplete;
 

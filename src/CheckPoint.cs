@@ -18,8 +18,8 @@ public class CheckPoint : MonoBehaviour
     void OnTriggerEnter(Collider collider)
     {
         // Searches parents, so a collider on a cube's child object still counts.
-        var v = collider.transform.GetComponentInParent<CubeController>();
-        if (v != null && v.m_CubeTag == m_CubeTag)
+        var cube = collider.transform.GetComponentInParent<CubeController>();
+        if (cube != null && cube.m_CubeTag == m_CubeTag)
         {
             m_Success = true;
             GameManager.Instance.CheckGame();
@@ -29,8 +29,8 @@ public class CheckPoint : MonoBehaviour
     void OnTriggerExit(Collider collider)
     {
         // Only a cube of the matching tag leaving clears success.
-        var v = collider.transform.GetComponentInParent<CubeController>();
-        if (v != null && v.m_CubeTag == m_CubeTag)
+        var cube = collider.transform.GetComponentInParent<CubeController>();
+        if (cube != null && cube.m_CubeTag == m_CubeTag)
         {
             m_Success = false;
         }

@@ -89,10 +89,10 @@ public class ChooseLevelUI : BaseUI
         m_LevelInfo = new List<LevelInfo>();
         m_ListCell = new Dictionary<int, ListCell>();
         
-        TextAsset m_LevelError = Resources.Load("Level",typeof(TextAsset)) as TextAsset;
+        TextAsset m_LevelAsset = Resources.Load("Level",typeof(TextAsset)) as TextAsset;
         // Splits on '\r' only, so the '\n' of CRLF files stays at the start of the next line. A
         // trailing newline leaves an empty last line, and int.Parse throws on it.
-        m_Level = m_LevelError.text.Split(new char[]{'\r'});
+        m_Level = m_LevelAsset.text.Split(new char[]{'\r'});
 
         for (int i = 0; i < m_Level.Length; i++)
         {

@@ -78,7 +78,7 @@ public class CubeManager : Singleton<CubeManager>
         Singleton<SoundManager>.Instance.PlayJellyMove(moving[0].transform.position);
         HESingleton<BackSpace>.Instance.AddStep();
         HESingleton<OperationToExcel>.Instance.StoreOperation(dir);
-        Singleton<LevelManager>.Instance.IsMoveBube = true;
+        Singleton<LevelManager>.Instance.IsMoveCube = true;
 
         if (!Singleton<GameDataManager>.Instance.IsTutorialFinished && Singleton<LevelManager>.Instance.GetCurrentLevelIndex() == 1)
         {

@@ -510,7 +510,7 @@ public class GameDataManager : Singleton<GameDataManager>
         return ObscuredPrefs.GetInt(kBestStep + "_" + levelId, 0);
     }
 
-    public void SetBestSetp(int levelId, int answer)
+    public void SetBestStep(int levelId, int answer)
     {
         if (levelId <= 0)
         {

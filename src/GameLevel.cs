@@ -46,10 +46,10 @@ public class GameLevel : MonoBehaviour
 
 	private void SetTargetCube()
 	{
-		GameObject gameObject = GameObject.Find("Target");
-		if (gameObject != null)
+		GameObject target = GameObject.Find("Target");
+		if (target != null)
 		{
-			CameraController.Instance.m_LookAtTransform = gameObject.transform;
+			CameraController.Instance.m_LookAtTransform = target.transform;
 		}
 	}
 

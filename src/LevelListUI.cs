@@ -13,7 +13,7 @@ public class LevelListUI : MonoBehaviour {
 	ListCell[] cells;
 	
 	//logic
-	Stack<ListCell> m_CellStatck;
+	Stack<ListCell> m_CellStack;
 	/// <summary>
 	/// The first flip waits 0.15 s; each later cell waits 0.07 s after the previous one.
 	/// </summary>
@@ -28,7 +28,7 @@ public class LevelListUI : MonoBehaviour {
 	{
 		m_ScrollRect = this.GetComponent<ScrollRect>();
 		m_Content = m_ScrollRect.content;
-		m_CellStatck = new Stack<ListCell>();
+		m_CellStack = new Stack<ListCell>();
 		
 		InitLevelCells();
 		
@@ -47,7 +47,7 @@ public class LevelListUI : MonoBehaviour {
 			
 			// When the stack is empty, the show animation snaps every cell to upright, including
 			// cells that were never animated, and the hide animation deactivates the picker.
-			if(m_CellStatck.Count == 0)
+			if(m_CellStack.Count == 0)
 			{
 				if(m_IsAnimationShow)
 				{
@@ -66,7 +66,7 @@ public class LevelListUI : MonoBehaviour {
 			}
 			else
 			{
-				ListCell cell = m_CellStatck.Pop();
+				ListCell cell = m_CellStack.Pop();
 				if(m_IsAnimationShow)
 				{
 					Tweener.RotateTo(cell.gameObject, new Vector3(0, 90, 0), Vector3.zero, 0.1f);
@@ -160,9 +160,9 @@ public class LevelListUI : MonoBehaviour {
 	void FindShowedCell()
 	{
 		//先清空栈
-		m_CellStatck.Clear();
+		m_CellStack.Clear();
 		
-		int index = GetCenteAlignrPosition();
+		int index = GetCenterAlignPosition();
 		// Up to nine cells, centre ±4; indices outside the array are skipped, so near the ends
 		// fewer are pushed.
 		for (int i = index - 4; i <= index + 4; i++)
@@ -170,16 +170,16 @@ public class LevelListUI : MonoBehaviour {
 			if(i < 0 || i >= cells.Length)
 				continue;
 			
-			m_CellStatck.Push(cells[i]);
+			m_CellStack.Push(cells[i]);
 		}
 	}
 	
 	void FindShowedCellInversion()
 	{
 		//先清空栈
-		m_CellStatck.Clear();
+		m_CellStack.Clear();
 		
-		int index = GetCenteAlignrPosition();
+		int index = GetCenterAlignPosition();
 		// Pushed in the reverse order of FindShowedCell, so the pops run in the opposite
 		// direction.
 		for (int i = index + 4; i >= index - 4; i--)
@@ -187,7 +187,7 @@ public class LevelListUI : MonoBehaviour {
 			if(i < 0 || i >= cells.Length)
 				continue;
 			
-			m_CellStatck.Push(cells[i]);
+			m_CellStack.Push(cells[i]);
 		}
 		
 		foreach(ListCell cell in cells)
@@ -196,7 +196,7 @@ public class LevelListUI : MonoBehaviour {
 		}
 	}
 	
-	int GetCenteAlignrPosition()
+	int GetCenterAlignPosition()
 	{
 		// Assumes each cell is 100 units wide. For example, x = -350 gives cell index 3.
 		int count = (int)(m_Content.transform.localPosition.x / 100);

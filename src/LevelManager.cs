@@ -18,7 +18,7 @@ public class LevelManager : Singleton<LevelManager>
     bool m_InChina;
     bool m_ShouldShowDialog = true;
 
-    public bool IsMoveBube
+    public bool IsMoveCube
     {
         set
         {
@@ -179,7 +179,7 @@ public class LevelManager : Singleton<LevelManager>
 
     public void RegisterCurrentTransform(GameLevel gl)
     {
-        IsMoveBube = false;
+        IsMoveCube = false;
 
         if (m_GameLevel.Count == 0)
         {

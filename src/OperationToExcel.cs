@@ -18,15 +18,15 @@ public class OperationToExcel : HESingleton<OperationToExcel>
 
 	public void StoreData()
 	{
-		FileStream f = new FileStream("test.csv", FileMode.Create, FileAccess.ReadWrite);
-		StreamWriter sr = new StreamWriter(f);
+		FileStream file = new FileStream("test.csv", FileMode.Create, FileAccess.ReadWrite);
+		StreamWriter writer = new StreamWriter(file);
 		// Ends the recorded moves with a ";#" marker.
 		m_Data += ";#";
 		if (m_Data != null)
 		{
-			sr.WriteLine(m_Data);
+			writer.WriteLine(m_Data);
 		}
-		sr.Close();
+		writer.Close();
 		Debug.Log("store data ok!");
 		ClearData();
 	}

@@ -166,9 +166,9 @@ public class UIManager : HESingleton<UIManager>
     {
         if (m_NeedShowUI)
         {
-            foreach (BaseUI ss in m_UIStack)
+            foreach (BaseUI ui in m_UIStack)
             {
-                if (ss.m_SelfShowed)
+                if (ui.m_SelfShowed)
                 {
                     return;
                 }
