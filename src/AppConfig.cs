@@ -1,8 +1,8 @@
 public class AppConfig
 {
 	public static UnityEngine.Vector3 CameraDefaultPosition = new UnityEngine.Vector3 (0f, 36f, -21.5f);
-	public static UnityEngine.Vector3 CameraSwitchAbbreviatedWorldSingle = new UnityEngine.Vector3 (0f, 58f, (-33.5f));
-	public static UnityEngine.Vector3 CameraSwitchAbbreviatedWorldDouble = new UnityEngine.Vector3 (0f, 66f, (-39.5f));
+	public static UnityEngine.Vector3 CameraSwitchAbbreviatedWorldSingle = new UnityEngine.Vector3 (0f, 58f, -33.5f);
+	public static UnityEngine.Vector3 CameraSwitchAbbreviatedWorldDouble = new UnityEngine.Vector3 (0f, 66f, -39.5f);
 	
 	public static float CameraSwitchAbbreviatedLeft = 25f;
 	public static float CameraSwitchAbbreviatedRight = -25f;

@@ -345,7 +345,7 @@ public class ChooseLevelUI : BaseUI
             {
                 m_Branch = branch2;
             }
-            Vector3 m_Position = postionZero + new Vector3((float)(180 * i + 90), 0, 0);
+            Vector3 m_Position = postionZero + new Vector3(180 * i + 90, 0, 0);
             Transform m_BranchTemp = Instantiate(m_Branch, Vector3.zero, Quaternion.identity) as Transform;
             m_BranchTemp.parent = content;
             m_BranchTemp.localPosition = m_Position;

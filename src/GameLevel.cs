@@ -24,7 +24,7 @@ public class GameLevel : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		m_Transform = base.transform;
+		m_Transform = transform;
 		m_CheckPoints = new List<CheckPoint>();
 		Singleton<LevelManager>.Instance.RegisterCurrentTransform(this);
 		HESingleton<InputManager>.Instance.LockControls();
@@ -34,10 +34,10 @@ public class GameLevel : MonoBehaviour
 		GetCheckPoint();
 		// Invoke uses method names as strings, so renaming these methods breaks the reveal
 		// silently.
-		base.Invoke("InitCheckPoint", 0.5f);
-		base.Invoke("ShowGroundAllScale", 0.1f);
-		base.Invoke("ShowCheckPoint", 0.8f);
-		base.Invoke("ShowCube", 1f);
+		Invoke("InitCheckPoint", 0.5f);
+		Invoke("ShowGroundAllScale", 0.1f);
+		Invoke("ShowCheckPoint", 0.8f);
+		Invoke("ShowCube", 1f);
 		if (!GameManager.Instance.IsPlayAnswer)
 		{
 			HESingleton<UIManager>.Instance.ShowUI(UIManager.UIType.LevelUI);
@@ -79,7 +79,7 @@ public class GameLevel : MonoBehaviour
 	public void GetCheckPoint()
 	{
 		// FindObjectsOfType returns only active objects.
-		list = (UnityEngine.Object.FindObjectsOfType(typeof(CheckPoint)) as CheckPoint[]);
+		list = UnityEngine.Object.FindObjectsOfType(typeof(CheckPoint)) as CheckPoint[];
 		for (int i = 0; i < list.Length; i++)
 		{
 			m_CheckPoints.Add(list[i]);

@@ -13,7 +13,7 @@ public class GameLocalNotification : MonoBehaviour
 		// Going to background schedules the reminder for 20:00; returning clears it.
 		if (paused)
 		{
-			NotificationMessage(HESingleton<Localizatron>.Instance.Translate("kNotificationText", null, null), 20, true);
+			NotificationMessage(HESingleton<Localizatron>.Instance.Translate("kNotificationText"), 20, true);
 		}
 		else
 		{

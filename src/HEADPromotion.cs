@@ -57,13 +57,11 @@ public class HEADPromotion : HESingleton<HEADPromotion>
 			MD5 md5 = new MD5CryptoServiceProvider();
 			byte[] bs = md5.ComputeHash(Encoding.UTF8.GetBytes(imageUrl));
 			string fileMD5 = string.Empty;
-			byte[] array = bs;
-			foreach (byte b in array)
+			foreach (byte b in bs)
 			{
 				fileMD5 += Convert.ToString(b, 16);
 			}
-			string imageName = fileMD5;
-			string filePath = System.IO.Path.Combine(Application.persistentDataPath, imageName + ".png");
+			string filePath = System.IO.Path.Combine(Application.persistentDataPath, fileMD5 + ".png");
 			Debug.Log("LoadRemoteConfig--->filePath is" + filePath);
 			Debug.Log("LoadRemoteConfig--->linkUrl is " + linkUrl + " imageUrl is " + imageUrl + " bundleId is " + bundleId);
 			// A cached image is loaded from disk and no download is made.

@@ -224,7 +224,7 @@ public class Statistices : MonoBehaviour
         m_NewTime = System.DateTime.Now;
         // FileTime values count 100-nanosecond intervals, so the difference is in those units: 3
         // seconds gives 30,000,000.
-        return Int64.Parse(m_NewTime.ToFileTime().ToString()) - Int64.Parse(m_OldTime.ToFileTime().ToString());
+        return m_NewTime.ToFileTime() - m_OldTime.ToFileTime();
     }
     //获得ID
     public int GetLevelId()

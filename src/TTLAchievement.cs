@@ -139,7 +139,7 @@ public class TTLAchievement  {
 				// Partial progress as a percentage of the threshold, e.g. best score 15 against
 				// condition 20 gives 15*100/20 = 75. It stays below 100 here because this branch
 				// only runs when bestScore < condition.
-				HEGameKit.ReportAchievement(ach.id, bestScore*100.0f/(float)ach.condition, true);
+				HEGameKit.ReportAchievement(ach.id, bestScore*100.0f/ach.condition, true);
 			}
 		}
 	}
