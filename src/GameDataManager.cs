@@ -331,7 +331,7 @@ public class GameDataManager : Singleton<GameDataManager>
         // the clear. Later type-0 calls find 0 and report nothing, giving one clear event per
         // level. Type 1 only reports the skip and leaves the flag unchanged; other types do
         // nothing.
-        if (type == 0 && GetGameLevelSkip(levelId) == 1)
+        if (type == AppConfig.FinishLevel && GetGameLevelSkip(levelId) == 1)
         {
             ObscuredPrefs.SetInt(kSkipMatch + string.Format("{0:D3}", levelId), type);
             // Integer division truncates: a stored total of 25,000,000 yields 2.
@@ -339,7 +339,7 @@ public class GameDataManager : Singleton<GameDataManager>
             //通关了
             HESingleton<DCManager>.Instance.LevelClear(levelId, GetReplayCount(levelId), clearTime);
         }
-        else if (type == 1)
+        else if (type == AppConfig.SkipLevel)
         {
             //跳过了
             HESingleton<DCManager>.Instance.LevelSkiped(levelId, GetReplayCount(levelId));
@@ -360,7 +360,7 @@ public class GameDataManager : Singleton<GameDataManager>
     {
         // Once a bundle's value is stored as true it is kept; a stored false can still be
         // overwritten.
-        if(ObscuredPrefs.GetBool("32S08hui_" + bundle)){
+        if(ObscuredPrefs.GetBool(kBundleId + "_" + bundle)){
             return;
         }
         ObscuredPrefs.SetBool(kBundleId + "_" + bundle, flag);      
@@ -368,7 +368,7 @@ public class GameDataManager : Singleton<GameDataManager>
 
     public bool GetBundleId(string bundle)
     {
-        return ObscuredPrefs.GetBool("32S08hui_" + bundle, false);
+        return ObscuredPrefs.GetBool(kBundleId + "_" + bundle, false);
     }
 
 

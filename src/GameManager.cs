@@ -53,7 +53,7 @@ public class GameManager : Singleton<GameManager>
 
         int levelIndex = Singleton<LevelManager>.Instance.GetCurrentLevelIndex();
         HESingleton<InputManager>.Instance.LockControls();
-        Statistices.Instance.StatisticesSkipMatch(0);
+        Statistices.Instance.StatisticesSkipMatch(AppConfig.FinishLevel);
         if (levelIndex == 1)
         {
             Singleton<GameDataManager>.Instance.IsTutorialFinished = true;

@@ -29,8 +29,8 @@ public class HEADPromotion : HESingleton<HEADPromotion>
 		}
 		string platform = "ios";
 		platform = "android";
-		WWW www = new WWW("http://promotion.example/promotion.php?bundleId=com.beltedor.JellyCube_" + lan + "&platform=" + platform);
-		Debug.Log("http://promotion.example/promotion.php?bundleId=com.beltedor.JellyCube_" + lan + "&platform=" + platform);
+		WWW www = new WWW("http://promotion.example/promotion.php?bundleId=" + AppConfig.AppIdentifier + "_" + lan + "&platform=" + platform);
+		Debug.Log("http://promotion.example/promotion.php?bundleId=" + AppConfig.AppIdentifier + "_" + lan + "&platform=" + platform);
 		yield return www;
 		if (!www.isDone)
 		{

@@ -134,7 +134,7 @@ public class LevelListUI : MonoBehaviour {
             else
             {
                 Singleton<GameDataManager>.Instance.SkipCount--;
-                Statistices.Instance.StatisticesSkipMatch(1, clickedCellIndex - 1);
+                Statistices.Instance.StatisticesSkipMatch(AppConfig.SkipLevel, clickedCellIndex - 1);
                 GameManager.Instance.ReloadLevel(clickedCellIndex);
                 Singleton<SoundManager>.Instance.PlayMagicSkip();
             }

@@ -80,7 +80,7 @@ public class PurchaseUI : BaseUI
 	{
 		if(Singleton<LevelManager>.Instance.GetCurrentLevelIndex () == Singleton<GameDataManager>.Instance.LastLevel + 1)
 		{
-			Statistices.Instance.StatisticesSkipMatch(1, 0);
+			Statistices.Instance.StatisticesSkipMatch(AppConfig.SkipLevel, 0);
 			GameManager.Instance.LevelComplete();
 			Singleton<SoundManager>.Instance.PlayMagicSkip ();
 			m_SkipScuess = true;

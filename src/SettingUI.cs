@@ -134,7 +134,7 @@ public class SettingUI : BaseUI
 			HESingleton<UIManager>.Instance.ShowUI(UIManager.UIType.HelpUI);
 			break;
 		case "ButtonRateUs":
-			HEPlatform.OpenAppWithIdentifier("com.beltedor.JellyCube", false);
+			HEPlatform.OpenAppWithIdentifier(AppConfig.AppIdentifier, false);
 			Singleton<GameDataManager>.Instance.Evaluate = true;
 			HESingleton<DCManager>.Instance.HitStaticReviews ();
 			break;
@@ -152,11 +152,11 @@ public class SettingUI : BaseUI
 		case "ButtonShare":
 			if(IsChina())
 			{
-				HEShareKit.WXShareAppContent(HESingleton<Localizatron>.Instance.Translate("kAppName"), HESingleton<Localizatron>.Instance.Translate("kAppWXShareSNSText", "count", string.Format("{0}",Singleton<LevelManager>.Instance.GetCurrentLevelIndex())), Application.persistentDataPath + "/Icon.png", "https://play.google.com/store/apps/details?id=com.beltedor.JellyCube", 0);
+				HEShareKit.WXShareAppContent(HESingleton<Localizatron>.Instance.Translate("kAppName"), HESingleton<Localizatron>.Instance.Translate("kAppWXShareSNSText", "count", string.Format("{0}",Singleton<LevelManager>.Instance.GetCurrentLevelIndex())), Application.persistentDataPath + "/Icon.png", AppConfig.AppUrl, 0);
 			}
 			else
 			{
-				HEPlatform.Share(HESingleton<Localizatron>.Instance.Translate("kAppShareSNSText"), Application.persistentDataPath + "/Icon.png", "https://play.google.com/store/apps/details?id=com.beltedor.JellyCube");
+				HEPlatform.Share(HESingleton<Localizatron>.Instance.Translate("kAppShareSNSText"), Application.persistentDataPath + "/Icon.png", AppConfig.AppUrl);
 			}
 			HESingleton<DCManager>.Instance.HitStaticShareBtn ();
 			break;
@@ -167,7 +167,7 @@ public class SettingUI : BaseUI
 			}
 			else
 			{
-				Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Studio");
+				Application.OpenURL(AppConfig.CompanyHome);
 			}
 			HESingleton<DCManager>.Instance.HitBeltedorMini ();
 			break;

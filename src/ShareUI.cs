@@ -131,7 +131,7 @@ public class ShareUI : BaseUI
 		{
 			tem = 9;
 		}
-		else if (GetFinishLevelCount() <= 120)
+		else if (GetFinishLevelCount() <= AppConfig.GameLevelCount)
 		{
 			tem = 10;
 		}

@@ -168,7 +168,7 @@ public class Statistices : MonoBehaviour
     private void SetLevelCrown(int type)
     {
         //如果关卡还不是皇冠，且退出类型不为1
-        if(!Singleton<GameDataManager>.Instance.GetGameLevelCrown(GetLevelId()) && type != 1)
+        if(!Singleton<GameDataManager>.Instance.GetGameLevelCrown(GetLevelId()) && type != AppConfig.SkipLevel)
         {
             int star = Singleton<GameDataManager>.Instance.CurrentLevelStar;
             //如果玩过答案，权重增加
