@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Jobs 6-18 and 20: the panels around play, as a player uses them through the host.
+// The panels around play, as a player uses them through the host.
 public class PanelTests
 {
     private static string Prefs(int lastLevel, string more = "")

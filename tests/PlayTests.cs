@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
-// Jobs 1-5 and 21-23: starting, rolling, clearing and moving on, as a player does through the host.
+// Starting, rolling, clearing and moving on, as a player does through the host.
 public class PlayTests
 {
     public const string LastLevelKey = "30qLtwaJ";

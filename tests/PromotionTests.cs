@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using Xunit;
 
-// Job 19: the cross-promotion, with the promotion server stand-in as the game's HTTP proxy.
+// The cross-promotion, with the promotion server stand-in as the game's HTTP proxy.
 public class PromotionTests
 {
     private static readonly string[] Script = { "wait 8", "tap ButtonMenu", "wait 3", "tap ButtonSetting", "wait 1", "tap ButtonMore", "wait 1", "look", "tap BtnAdForPromotion", "wait 2", "look" };
